@@ -160,10 +160,12 @@ public class ControlPlayer : MonoBehaviour {
 		saveJumpHeight = jumpHeight;
 		saveGravity = gravity;
 		
-		// For levels 1 to 4 play starts at once. Other levels wait for OnCompleteMoveToGround to
-		// set Start_Game.
+		// For levels 1 to 4 play starts at once. On level 0 the hero drops in first, and
+		// OnCompleteMoveToGround sets Start_Game.
 		if(GameContext.curLevel == 2 || GameContext.curLevel == 3 || GameContext.curLevel == 4 || GameContext.curLevel == 1){
 			GameContext.Start_Game = true;
+		}else if(GameContext.curLevel == 0){
+			MoveToGround(topGround.transform.position.y, 1f);
 		}
 		
 		// With the statecontrol preference at 2, keyboard idle handling stops overriding the

@@ -98,8 +98,8 @@ public class GameManager : MonoBehaviour {
 		if (musicState == GameContext.MUSIC_OFF) {
 			spriteMusic.spriteName = "bt_music_off";
 		} 
-		if (soundState == GameContext.SOUND_ON) {
-			spriteSound.spriteName = "bt_sound_on";
+		if (soundState == GameContext.SOUND_OFF) {
+			spriteSound.spriteName = "bt_sound_off";
 		}
 	}
 

@@ -259,11 +259,11 @@ public class GameSceenControl : MonoBehaviour {
 	}
 	
 	public void DisableCut() {
-		
+		ControlPlayer.current.DisableCut ();
 	}
 		
 	public void DisableFire() {
-		
+		ControlPlayer.current.DisableFire ();
 	}
 	
 	public void SpawEnemy(){
