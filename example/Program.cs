@@ -76,6 +76,8 @@ public static class Program {
 		Application.isLoadingLevel = false;
 		start = Time.time;
 		Scene.Build(scene);
+		// A loaded scene's scripts wake and start before any input reaches them.
+		Engine.Frame();
 	}
 
 	static string Status() {

@@ -109,8 +109,6 @@ public static class Scene {
 			hero.posLosePrinces = Make("posLosePrinces", -70, 0).transform;
 			hero.enemyFly = Hidden("enemyFly");
 		}
-		// A loaded scene's scripts wake and start before any input reaches them.
-		Engine.Frame();
 	}
 
 	// What a level designer drops into the map: a small trigger with that tag.

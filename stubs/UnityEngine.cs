@@ -279,6 +279,10 @@ namespace UnityEngine {
 		public static float Range(float min, float max) {
 			return min + (float)rng.NextDouble() * (max - min);
 		}
+
+		public static void InitState(int seed) {
+			rng = new System.Random(seed);
+		}
 	}
 
 	public static class Mathf {
