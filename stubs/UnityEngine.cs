@@ -326,20 +326,15 @@ namespace UnityEngine {
 		}
 	}
 
+	// No animation plays here: the parameters and states that the scripts set are taken and dropped.
 	public class Animator : Behaviour {
-		readonly Dictionary<string, float> parameters = new Dictionary<string, float>();
-		int state;
-
 		public void SetInteger(string name, int value) {
-			parameters[name] = value;
 		}
 
 		public void SetFloat(string name, float value) {
-			parameters[name] = value;
 		}
 
 		public void Play(int stateNameHash) {
-			state = stateNameHash;
 		}
 
 		public static int StringToHash(string name) {
