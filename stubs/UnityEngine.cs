@@ -96,9 +96,9 @@ namespace UnityEngine {
 		}
 
 		// Calls the method by name on every script of this object, public or private.
-		public void SendMessage(string methodName) {
+		public void SendMessage(string methodName, object value = null) {
 			foreach (MonoBehaviour b in components.OfType<MonoBehaviour>().ToList()) {
-				Engine.Invoke(b, methodName);
+				Engine.Invoke(b, methodName, value);
 			}
 		}
 
