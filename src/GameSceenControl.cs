@@ -393,7 +393,7 @@ public class GameSceenControl : MonoBehaviour {
 		float posXPlayer = player.transform.position.x;
 		// A grounded player gets the boss at the left or right edge, level with the player.
 		if (player.GetComponent<ControlPlayer> ().isGround) {
-		 
+			moveToPlayer = false;
 			int randomNumber = Random.Range(1, 3);
 			if (randomNumber == 1) {
 				posSpawEnemy = new Vector3 (PosEnemy [1].transform.position.x, player.transform.position.y, 0);
@@ -406,8 +406,6 @@ public class GameSceenControl : MonoBehaviour {
 		} else {
 
 			int randomNumber = Random.Range(1, 4);
-			// moveToPlayer is never cleared, so after one airborne spawn every later boss_ss3 from
-			// this instance also gets isMoveToPlayer.
 			moveToPlayer = true;
 			if (randomNumber == 1) {
 				posSpawEnemy = new Vector3 (PosEnemy [1].transform.position.x, player.transform.position.y, 0);
