@@ -60,8 +60,6 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void ChangeSound(){
-		// The counter starts at 0 on each scene load and is not read from PlayerPrefs, so the
-		// first press always writes SOUND_OFF.
 		coundSound ++;
 		if (coundSound == 1) {
 			spriteSound.spriteName = "bt_sound_off";
@@ -97,9 +95,11 @@ public class GameManager : MonoBehaviour {
 		int musicState = PlayerPrefs.GetInt (GameContext.StrMusic);
 		if (musicState == GameContext.MUSIC_OFF) {
 			spriteMusic.spriteName = "bt_music_off";
+			coundMusic = 1;
 		} 
 		if (soundState == GameContext.SOUND_OFF) {
 			spriteSound.spriteName = "bt_sound_off";
+			coundSound = 1;
 		}
 	}
 
