@@ -55,10 +55,11 @@ public class GameUtil {
 	}
 	
 	public void ShowToast(string text){
-		AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-		AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity");
-		AndroidJavaClass CustClass = new AndroidJavaClass("vn.com.renbedor.ToastUtils");
-		CustClass.CallStatic("show",currentActivity, text, false);
+		using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+		using (AndroidJavaObject currentActivity = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+		using (AndroidJavaClass CustClass = new AndroidJavaClass("vn.com.renbedor.ToastUtils")) {
+			CustClass.CallStatic("show",currentActivity, text, false);
+		}
 	}
 
 	/// <summary>

@@ -425,7 +425,9 @@ namespace UnityEngine {
 		}
 	}
 
-	public class AndroidJavaObject {
+	public class AndroidJavaObject : IDisposable {
+		public void Dispose() {
+		}
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject {
