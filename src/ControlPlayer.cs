@@ -229,7 +229,6 @@ public class ControlPlayer : MonoBehaviour {
 		if(transform.localScale.x > 0f){
 				transform.localScale = new Vector3(-transform.localScale.x,transform.localScale.y,transform.localScale.z);
 		}
-		Vector3 posJump = new Vector3(firstPrinces.x+3,transform.position.y,transform.position.z);
 		iTween.MoveTo(gameObject, iTween.Hash("position", new Vector3(-0.8f,transform.position.y,transform.position.z), 
 											"time", 2f,
 											"easetype", iTween.EaseType.linear,
@@ -498,7 +497,7 @@ public class ControlPlayer : MonoBehaviour {
 		if(Time.time > nextTimeRayCastHit){
 				nextTimeRayCastHit = Time.time + 0.2f;
 				hit= Physics2D.Raycast(transform.position,-Vector2.up,valueGround,mask);
-				isGround = hit ? true : false;
+				isGround = hit;
 			}
 		// Buttons are read before keys, so MoveByKey's animator and speed writes win in a frame.
 		// Its idle branch is skipped when buttonControl is set, so button movement is not zeroed

@@ -75,8 +75,8 @@ public class GameSceenControl : MonoBehaviour {
 	/// </summary>
 	void Awake(){
 		GameContext.curLevel = curLevel;
-		stateControl = (int)PlayerPrefs.GetInt (GameContext.StrControl);
-		stateLevelMode = (int)PlayerPrefs.GetInt (GameContext.StrLevelMode);
+		stateControl = PlayerPrefs.GetInt (GameContext.StrControl);
+		stateLevelMode = PlayerPrefs.GetInt (GameContext.StrLevelMode);
 	}
 
 	void Start () {
@@ -377,7 +377,7 @@ public class GameSceenControl : MonoBehaviour {
 			                          0);
 		}
 
-		GameObject boss = Instantiate(boss_ss2, posSpawEnemy , Quaternion.identity) as GameObject;
+		Instantiate(boss_ss2, posSpawEnemy , Quaternion.identity);
 	}
 
 	public void SpawBoss3(){

@@ -21,15 +21,13 @@ public class GameUtil {
 	public int getI(GameObject obj){
 		string[] s = obj.name.Split(' ');
 		
-		int _value=int.Parse(s[1]);
-		return _value;
+		return int.Parse(s[1]);
 	}
 
 	public int getJ(GameObject obj){
 		string[] s = obj.name.Split(' ');
 		
-		int _value=int.Parse(s[2]);
-		return _value;
+		return int.Parse(s[2]);
 	}
 
 	public void ShowDialog(GameObject dialog){
@@ -66,12 +64,10 @@ public class GameUtil {
 	/// GameObject.Find returns null if nothing has that name.
 	/// </summary>
 	public GameObject GetObject(int i, int j){
-		GameObject obj = GameObject.Find ("map " + i + " " + j);
-		return obj;
+		return GameObject.Find ("map " + i + " " + j);
 	}
 	
 	public GameObject GetObjectItem(int i, int j){
-		GameObject obj = GameObject.Find ("item " + i + " " + j);
-		return obj;
+		return GameObject.Find ("item " + i + " " + j);
 	}
 }
