@@ -49,10 +49,9 @@ public class ControlPlayer : MonoBehaviour {
 	/// </summary>
 	public static int health=1;
 	/// <summary>
-	/// Set by input: 1 for left, 2 for right, 3 for down and 4 for up. Each new dart reads it when
-	/// spawned.
+	/// Set by input to one of GameContext's DR_ values. Each new dart reads it when spawned.
 	/// </summary>
-	public static int directionDart=2;
+	public static int directionDart=GameContext.DR_RIGHT;
 	public  float gravity = -25f;
 	public float runSpeed = 8f;
 	public float groundDamping = 20f; // how fast do we change direction? higher means faster
@@ -168,9 +167,9 @@ public class ControlPlayer : MonoBehaviour {
 			MoveToGround(topGround.transform.position.y, 1f);
 		}
 		
-		// With the statecontrol preference at 2, keyboard idle handling stops overriding the
-		// on-screen buttons.
-		if(PlayerPrefs.GetInt("statecontrol") == 2){
+		// With the statecontrol preference set to buttons, keyboard idle handling stops
+		// overriding the on-screen buttons.
+		if(PlayerPrefs.GetInt(GameContext.StrControl) == GameContext.CONTROL_BUTTON){
 			buttonControl = true;
 		}
 	}
@@ -180,7 +179,7 @@ public class ControlPlayer : MonoBehaviour {
 			GameContext.Start_Game = true;
 			GameSceenControl.Instance.EnableControl();
 			_animator.SetFloat("StatePlayer",STATE_STANDAR);
-			_animator.SetFloat("Direction",STATE_STANDAR);
+			_animator.SetFloat("Direction",1);
 			
 			Music.instance.SetMusic();
 		}else{
@@ -661,7 +660,7 @@ public class ControlPlayer : MonoBehaviour {
 		}
 		
 		isLeft=true;
-		directionDart = 1;
+		directionDart = GameContext.DR_LEFT;
 		// A positive x scale is used for facing left and a negative one for facing right.
 		// MoveRight flips it the other way.
 		if(transform.localScale.x < 0f){
@@ -704,7 +703,7 @@ public class ControlPlayer : MonoBehaviour {
 		}
 		normalizedHorizontalSpeed = 1;
 		isRight=true;
-		directionDart = 2;
+		directionDart = GameContext.DR_RIGHT;
 		if(transform.localScale.x > 0f){
 				transform.localScale = new Vector3(-transform.localScale.x,transform.localScale.y,transform.localScale.z);
 		}
@@ -750,7 +749,7 @@ public class ControlPlayer : MonoBehaviour {
 	}
 	
 	public void Jump(){
-		directionDart = 4;
+		directionDart = GameContext.DR_UP;
 		isUp = true;
 		if(isTriggerTree){
 				_animator.SetFloat("StatePlayer",STATE_CLIMP);
@@ -764,9 +763,9 @@ public class ControlPlayer : MonoBehaviour {
 			_velocity.y = Mathf.Sqrt( 2f * jumpHeight * -gravity );
 			if(isUp && isLeft || isUp && isRight){
 				if(isLeft){
-					directionDart = 1;
+					directionDart = GameContext.DR_LEFT;
 				}else if(isRight){
-					directionDart = 2;
+					directionDart = GameContext.DR_RIGHT;
 				}
 					_animator.SetFloat("StatePlayer",STATE_FLY);
 					if(!isFire && !isCut){
@@ -791,7 +790,7 @@ public class ControlPlayer : MonoBehaviour {
 				_animator.SetFloat("StatePlayer",STATE_CLIMP);
 				_animator.SetFloat("Direction",2);
 				transform.Translate(Vector3.down * 3f * Time.deltaTime);
-				directionDart = 3;
+				directionDart = GameContext.DR_DOWN;
 			}
 		}else{
 			if(isGround){
@@ -808,7 +807,7 @@ public class ControlPlayer : MonoBehaviour {
 					voitho.SetActive(true);
 				}
 			}else{
-				directionDart = 3;
+				directionDart = GameContext.DR_DOWN;
 			}
 		
 		}
@@ -977,7 +976,7 @@ public class ControlPlayer : MonoBehaviour {
 		_animator.SetFloat("StatePlayer",STATE_STANDAR);
 		_animator.SetFloat("Direction",1);
 		// Music resumes only when the stored statemusic preference is 1.
-		if(PlayerPrefs.GetInt("statemusic") == 1){
+		if(PlayerPrefs.GetInt(GameContext.StrMusic) == GameContext.MUSIC_ON){
 			Music.instance.PlayMusic();
 		}
 		foreach(GameObject go in background){

@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class Darts : MonoBehaviour {
 
-	public int direction = 1;
+	public int direction = GameContext.DR_LEFT;
 	public float speed = 2;
 	public float lifeTime = 5;
 	public int typeDarts = 0;
@@ -27,15 +27,14 @@ public class Darts : MonoBehaviour {
 	}
 
 	private void MoveDarts(){
-		// Direction values match GameContext.DR_LEFT to DR_UP; any other value leaves the dart
-		// still.
-		if (direction == 1) {
+		// Any other direction value leaves the dart still.
+		if (direction == GameContext.DR_LEFT) {
 			transform.Translate (Vector3.left * speed * Time.deltaTime);
-		} else if (direction == 2) {
+		} else if (direction == GameContext.DR_RIGHT) {
 			transform.Translate (Vector3.right * speed * Time.deltaTime);
-		}else if (direction == 3) {
+		}else if (direction == GameContext.DR_DOWN) {
 			transform.Translate (Vector3.down * speed* Time.deltaTime);
-		}else if (direction == 4) {
+		}else if (direction == GameContext.DR_UP) {
 			transform.Translate (Vector3.up * speed * Time.deltaTime);
 		}
 	}
