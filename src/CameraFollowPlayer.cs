@@ -5,7 +5,7 @@ public class CameraFollowPlayer : MonoBehaviour {
 	public bool followPlayer;
 
 	private static CameraFollowPlayer mInstance;
-	public static CameraFollowPlayer curren {
+	public static CameraFollowPlayer current {
 		get {
 			if (mInstance == null) {
 				mInstance = FindObjectOfType (typeof(CameraFollowPlayer)) as CameraFollowPlayer;

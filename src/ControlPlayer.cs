@@ -284,7 +284,7 @@ public class ControlPlayer : MonoBehaviour {
 			jumpHeight=8f;
 			runSpeed = 6f;
 			gravity = -2f;
-			CameraFollowPlayer.curren.followPlayer = true;
+			CameraFollowPlayer.current.followPlayer = true;
 			_animator.SetFloat("StatePlayer",STATE_FLY);
 			_animator.SetFloat("Direction",1);
 			animPrinces.Play(Animator.StringToHash("Idle"));
@@ -648,7 +648,7 @@ public class ControlPlayer : MonoBehaviour {
 			GopUpStair();
 		}
 		if(GameContext.curLevel == 2 || GameContext.curLevel == 3){
-			ScrollBackground.current.SCrollBG(3f);
+			ScrollBackground.current.ScrollBG(3f);
 		}
 		
 		//move trong map
@@ -699,7 +699,7 @@ public class ControlPlayer : MonoBehaviour {
 		if(GameContext.curLevel == 4 && !standInMapBoss){
 			GopUpStair();
 		}else if(GameContext.curLevel == 2 || GameContext.curLevel == 3){
-			ScrollBackground.current.SCrollBG(-3f);
+			ScrollBackground.current.ScrollBG(-3f);
 		}
 		normalizedHorizontalSpeed = 1;
 		isRight=true;
@@ -1128,16 +1128,16 @@ public class ControlPlayer : MonoBehaviour {
 	}
 	
 	public void EatItemPowerUp(){
-		// The integer overload excludes the maximum, so value1 is only ever 1 or 2.
-		int value1 = Random.Range(1,3);
-		if(value1 == 1){
+		// The integer overload excludes the maximum, so randomNumber is only ever 1 or 2.
+		int randomNumber = Random.Range(1,3);
+		if(randomNumber == 1){
 			// This increment never lifts runSpeed above 6. ResetPlayer and the boxmapboss exit
 			// return it to the Inspector value.
 			if(runSpeed <= 5){
 				runSpeed++;
 			}
 			Notification.Instance.ShowMessenger("run speed +1");
-		}else if(value1 == 2){
+		}else if(randomNumber == 2){
 			GameSceenControl.Instance.AddLife();
 		}
 		

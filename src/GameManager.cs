@@ -20,8 +20,8 @@ public class GameManager : MonoBehaviour {
 		}
 	}
 
-	int coundSound = 0;
-	int coundMusic = 0;
+	int countSound = 0;
+	int countMusic = 0;
 
 	public UISprite spriteSound;
 	public UISprite spriteMusic;
@@ -60,29 +60,29 @@ public class GameManager : MonoBehaviour {
 	}
 
 	public void ChangeSound(){
-		coundSound ++;
-		if (coundSound == 1) {
+		countSound ++;
+		if (countSound == 1) {
 			spriteSound.spriteName = "bt_sound_off";
 			PlayerPrefs.SetInt (GameContext.StrSound, GameContext.SOUND_OFF);
-		} else if (coundSound == 2) {
+		} else if (countSound == 2) {
 			spriteSound.spriteName = "bt_sound_on";
 			PlayerPrefs.SetInt (GameContext.StrSound, GameContext.SOUND_ON);
 			// The counter returns to 0 after the ON step, so presses alternate OFF, ON.
-			coundSound = 0;
+			countSound = 0;
 		}
 	    SoundManager.SoundConfig ();
 	}
 
 	public void ChangeMusic(){
-		coundMusic++;
-		if (coundMusic == 1) {
+		countMusic++;
+		if (countMusic == 1) {
 			spriteMusic.spriteName = "bt_music_off";
 			PlayerPrefs.SetInt (GameContext.StrMusic, GameContext.MUSIC_OFF);
 			Music.instance.SetMusic();
-		} else if (coundMusic == 2) {
+		} else if (countMusic == 2) {
 			spriteMusic.spriteName = "bt_music_on";
 			PlayerPrefs.SetInt (GameContext.StrMusic, GameContext.MUSIC_ON);
-			coundMusic = 0;
+			countMusic = 0;
 			Music.instance.SetMusic();
 		}
 		SoundManager.SoundConfig ();
@@ -95,11 +95,11 @@ public class GameManager : MonoBehaviour {
 		int musicState = PlayerPrefs.GetInt (GameContext.StrMusic);
 		if (musicState == GameContext.MUSIC_OFF) {
 			spriteMusic.spriteName = "bt_music_off";
-			coundMusic = 1;
+			countMusic = 1;
 		} 
 		if (soundState == GameContext.SOUND_OFF) {
 			spriteSound.spriteName = "bt_sound_off";
-			coundSound = 1;
+			countSound = 1;
 		}
 	}
 

@@ -216,8 +216,8 @@ public class GameSceenControl : MonoBehaviour {
 
 	void DestroyAllEnemy(){	
 		ControlEnemy[] objs = FindObjectsOfType (typeof(ControlEnemy)) as ControlEnemy[];
-		foreach(ControlEnemy i in objs){
-			Destroy (i.gameObject);
+		foreach(ControlEnemy obj in objs){
+			Destroy (obj.gameObject);
 		}
 	}
 	

@@ -12,7 +12,7 @@ public class ScrollBackground : MonoBehaviour {
 		}
 	}
 
-	public void SCrollBG(float speed){
+	public void ScrollBG(float speed){
 		transform.Translate (Vector3.right * speed * Time.deltaTime);
 	}
 }
