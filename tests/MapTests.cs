@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J12-J15: trees, water and stairs, bosses, winning a map and the princess rescue.
+// Trees, water and stairs, bosses, winning a map and the princess rescue.
 public class MapTests : GameTest {
 
 	[Fact]

@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// J16-J18, J20 and J21: pause, settings, replay and exit, the GameUtil helpers and the explosion.
+// Pause, settings, replay and exit, the GameUtil helpers and the explosion.
 public class MenuTests : GameTest {
 
 	[Fact]

@@ -3,7 +3,7 @@ using Prime31;
 using UnityEngine;
 using Xunit;
 
-// J1-J8: starting a map, spawning, moving by keys, buttons and joystick, darts and cuts.
+// Starting a map, spawning, moving by keys, buttons and joystick, darts and cuts.
 public class PlayTests : GameTest {
 	static readonly string[] Buttons = { "btnCut", "btnThrowDarts", "btnPause" };
 

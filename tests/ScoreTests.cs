@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J9-J11 and J19: kills and score, hits, pick-ups, and the lives and score calls.
+// Kills and score, hits, pick-ups, and the lives and score calls.
 public class ScoreTests : GameTest {
 
 	[Fact]
