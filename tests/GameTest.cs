@@ -16,7 +16,7 @@ public abstract class GameTest {
 		GameContext.ResetGame();
 		GameContext.isNiemChu = false;
 		ControlPlayer.health = 1;
-		ControlPlayer.directionDart = 2;
+		ControlPlayer.directionDart = GameContext.DR_RIGHT;
 		Application.isLoadingLevel = false;
 		UnityEngine.Random.InitState(7);
 		foreach (KeyCode key in Enum.GetValues(typeof(KeyCode))) {
@@ -24,7 +24,7 @@ public abstract class GameTest {
 		}
 	}
 
-	protected static void Load(string scene, int control = 1, int level = 2, bool spawn = true) {
+	protected static void Load(string scene, int control = GameContext.CONTROL_JOYSTICK, int level = GameContext.MODE_NORMAL, bool spawn = true) {
 		PlayerPrefs.SetInt(GameContext.StrControl, control);
 		PlayerPrefs.SetInt(GameContext.StrLevelMode, level);
 		Scene.Build(scene);

@@ -8,8 +8,8 @@ public class PlayTests : GameTest {
 	static readonly string[] Buttons = { "btnCut", "btnThrowDarts", "btnPause" };
 
 	[Theory]
-	[InlineData(1, "joystick")]
-	[InlineData(2, "btnControl")]
+	[InlineData(GameContext.CONTROL_JOYSTICK, "joystick")]
+	[InlineData(GameContext.CONTROL_BUTTON, "btnControl")]
 	public void StartingAMapSetsLevelLabelsAndControls(int control, string shown) {
 		GameContext.lifeNumber = 7;
 		Load("MapLv1", control);
