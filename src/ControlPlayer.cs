@@ -537,7 +537,7 @@ public class ControlPlayer : MonoBehaviour {
 			MoveLeft();
 		}
 		else if(!isJoystick && !jumpWithPrinces && !triggerPrinces && !onMapBoss && !buttonControl && !GameContext.isNiemChu){
-			PlayerIdel();
+			PlayerIdle();
 		}
 		
 		if(Input.GetKey(KeyCode.UpArrow)){
@@ -577,7 +577,7 @@ public class ControlPlayer : MonoBehaviour {
 			MoveLeft();
 		}
 		else if(!isJoystick && !jumpWithPrinces && !triggerPrinces && !onMapBoss && !GameContext.isNiemChu){
-			PlayerIdel();
+			PlayerIdle();
 		}
 		if(btnMoveUp){
 			isSitdown = false;
@@ -600,7 +600,7 @@ public class ControlPlayer : MonoBehaviour {
 		
 	}
 	
-	private void PlayerIdel(){
+	private void PlayerIdle(){
 		normalizedHorizontalSpeed = 0;
 		if(!GameContext.Game_Win){
 				if(isTriggerTree){
@@ -887,7 +887,7 @@ public class ControlPlayer : MonoBehaviour {
 		
 		// This runs while isLeft, isRight and isUp still hold their joystick values; they are
 		// cleared only afterwards.
-		PlayerIdel();
+		PlayerIdle();
 		isSitdown = false;
 		if(isTriggerWater){
 			voitho.SetActive(false);
